@@ -155,6 +155,7 @@ public class PlayerCar_Script : MonoBehaviour
 		IsBrake = false;
 		IsPick = false;
 		playerAds = false;
+		timecount = 0;
 		// A stored 0, the default when the key is missing, means sound on.
 		Sound.is_Sound_On = PlayerPrefs.GetInt("sound") == 0;
 		// Lowers the centre of mass by 1.5 to make the car less likely to roll.
@@ -492,6 +493,7 @@ public class PlayerCar_Script : MonoBehaviour
 		print("Level_Complete(Show Admob)..............");
 		AdsManager.ShowAdmobInterstitial();
 		curentCoinsCount = (int)DistanceTravelled;
+		PlayerPrefs.SetFloat("TotalCoins", PlayerPrefs.GetFloat("TotalCoins") + curentCoinsCount);
 		// Time scale 0 also freezes physics and the scaled-time waits above.
 		Time.timeScale = 0;
 		SkiddingScript.skidAt = 0;
