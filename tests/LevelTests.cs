@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,6 +22,17 @@ public abstract class FreshRun
 	{
 		for (int frame = 0; frame < System.Math.Round(seconds / 0.02f); frame++)
 			Engine.Frame();
+	}
+
+	// What the scripts and the ad stand-ins log while the action runs.
+	protected static string Log(Action action)
+	{
+		TextWriter error = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		action();
+		Console.SetError(error);
+		return log.ToString();
 	}
 
 	protected static void Hold(float x, float y, TouchPhase phase = TouchPhase.Stationary)
@@ -53,7 +66,7 @@ public class LevelTests : FreshRun
 		PlayerPrefs.SetInt("EngValue", 3);
 		PlayerPrefs.SetInt("SusValue", 4);
 		PlayerPrefs.SetInt("TyrValue", 2);
-		Load();
+		Assert.Contains("banner asked for", Log(Load));
 		Assert.Equal(650, car.EngineTorque);
 		Assert.All(Wheels, w => Assert.Equal(0.05f, w.suspensionSpring.targetPosition, 5));
 		Assert.All(Wheels, w => Assert.Equal(7, w.forwardFriction.extremumSlip));
@@ -291,7 +304,7 @@ public class LevelTests : FreshRun
 		Load();
 		car.rigidbody.velocity = new Vector3(0, 0, 10);
 		Run(2);
-		Finish();
+		Assert.Contains("interstitial asked for", Log(Finish));
 		Assert.Equal(8, PlayerPrefs.GetInt("LockedLevel8"));
 		Assert.False(car.audio.isPlaying);
 		Assert.True(car.levelComplete.active);
@@ -326,7 +339,7 @@ public class LevelTests : FreshRun
 		car.SendMessage("OnCollisionEnter", new Collision { collider = traffic });
 		Run(1.9f);
 		Assert.False(car.gameOverMenu.active);
-		Run(0.2f);
+		Assert.Contains("interstitial asked for", Log(() => Run(0.2f)));
 		Assert.True(car.gameOverMenu.active);
 		Assert.False(car.pauseButton.active);
 		Assert.False(car.audio.isPlaying);

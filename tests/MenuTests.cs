@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -103,11 +102,7 @@ public class MenuTests : FreshRun
 	public void BackReturnsToTheMainMenuAndTheAdButtonAsksForAnAd()
 	{
 		OpenShop();
-		StringWriter log = new StringWriter();
-		System.Console.SetError(log);
-		Scenes.Click(400, 440);
-		System.Console.SetError(new StreamWriter(System.Console.OpenStandardError()) { AutoFlush = true });
-		Assert.Contains("video ad asked for", log.ToString());
+		Assert.Contains("video ad asked for", Log(() => Scenes.Click(400, 440)));
 		Scenes.Click(100, 440);
 		Assert.NotNull(GameObject.Find("MainMenu"));
 		Assert.Null(GameObject.Find("Shop"));
