@@ -33,7 +33,7 @@ public static class Scenes
 	}
 
 	// A trigger, hidden when it stands for a prefab.
-	static GameObject Trigger(string name, string tag, float z, bool prefab = false)
+	public static GameObject Trigger(string name, string tag, float z, bool prefab = false)
 	{
 		GameObject gameObject = prefab ? Hidden(name) : new GameObject(name);
 		gameObject.tag = tag;

@@ -225,7 +225,7 @@ public class LevelTests : FreshRun
 	{
 		Load();
 		foreach (string tag in new[] { "c100", "c500" })
-			new GameObject(tag).AddComponent<Collider>().gameObject.tag = tag;
+			Scenes.Trigger(tag, tag, 0);
 		foreach (string name in new[] { "coin", "c100", "c500" })
 			Scenes.Enter(car, name);
 		Assert.Equal("650", car.coins.text);
@@ -291,9 +291,7 @@ public class LevelTests : FreshRun
 
 	void Finish()
 	{
-		GameObject finish = new GameObject("finish");
-		finish.tag = "finish";
-		finish.AddComponent<Collider>();
+		Scenes.Trigger("finish", "finish", 0);
 		Scenes.Enter(car, "finish");
 	}
 
@@ -334,8 +332,7 @@ public class LevelTests : FreshRun
 	public void TrafficEndsTheGameAfterTwoSeconds()
 	{
 		Load();
-		Collider traffic = new GameObject("truck").AddComponent<Collider>();
-		traffic.gameObject.tag = "trafic";
+		Collider traffic = Scenes.Trigger("truck", "trafic", 0).GetComponent<Collider>();
 		car.SendMessage("OnCollisionEnter", new Collision { collider = traffic });
 		Run(1.9f);
 		Assert.False(car.gameOverMenu.active);
@@ -350,9 +347,7 @@ public class LevelTests : FreshRun
 	public void AGameOverTriggerEndsTheGameAfterThreeSeconds()
 	{
 		Load();
-		GameObject water = new GameObject("water");
-		water.tag = "gameOver";
-		water.AddComponent<Collider>();
+		Scenes.Trigger("water", "gameOver", 0);
 		Scenes.Enter(car, "water");
 		Run(2.9f);
 		Assert.False(car.gameOverMenu.active);
