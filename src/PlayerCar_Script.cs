@@ -295,7 +295,7 @@ public class PlayerCar_Script : MonoBehaviour
 				
 			} else {
 				EngineTorque -= Time.deltaTime * 80;
-				if (EngineTorque <= 0 )
+				if (EngineTorque <= 0 && !gameOverMenu.active)
 					GameOver();
 			}
 			if ((petrolWarnning.active) && (tempFlag == true) && (Sound.is_Sound_On == true)) {

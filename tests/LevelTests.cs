@@ -205,6 +205,7 @@ public class LevelTests : FreshRun
 		Run(7);
 		Assert.True(car.gameOverMenu.active);
 		Assert.Equal(0, Time.timeScale);
+		Assert.DoesNotContain("interstitial asked for", Log(() => Run(0.1f)));
 	}
 
 	[Fact]
