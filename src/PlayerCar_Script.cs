@@ -270,8 +270,8 @@ public class PlayerCar_Script : MonoBehaviour
 						if (createcharacter == false && passenger_script.allpickup == true) {
 							createcharacter = true;
 							IsBrake = true;
-							for (var iii = 0; iii < prefebsArray.Length; iii++) {
-								Instantiate(prefebsArray[iii], new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+							for (var i = 0; i < prefebsArray.Length; i++) {
+								Instantiate(prefebsArray[i], transform.position, Quaternion.identity);
 							}
 							Invoke("levelcomplete", 3);
 						}
@@ -412,9 +412,9 @@ public class PlayerCar_Script : MonoBehaviour
 		int gearNo;
 		if (EngineRPM >= MaxEngineRPM) {
 			gearNo = CurrentGear;
-			for (int yould = 0; yould < GearRatio.Length; yould++) {
-				if (FrontLeftWheel.rpm * GearRatio[yould] < MaxEngineRPM) {
-					gearNo = yould;
+			for (int gear = 0; gear < GearRatio.Length; gear++) {
+				if (FrontLeftWheel.rpm * GearRatio[gear] < MaxEngineRPM) {
+					gearNo = gear;
 					break;
 				}
 			}
@@ -422,9 +422,9 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		if (EngineRPM <= MinEngineRPM) {
 			gearNo = CurrentGear;
-			for (int yould = GearRatio.Length - 1; yould >= 0; yould--) {
-				if (FrontLeftWheel.rpm * GearRatio[yould] > MinEngineRPM) {
-					gearNo = yould;
+			for (int gear = GearRatio.Length - 1; gear >= 0; gear--) {
+				if (FrontLeftWheel.rpm * GearRatio[gear] > MinEngineRPM) {
+					gearNo = gear;
 					break;
 				}
 			}
