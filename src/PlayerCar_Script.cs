@@ -195,49 +195,43 @@ public class PlayerCar_Script : MonoBehaviour
 		EngineTorque += engValue * 50;
 		
 		//Suspension properties
-		float susValue1 = (1 - (susValue + 1) / 10.0f) / 10.0f;
+		float targetPosition = (1 - (susValue + 1) / 10.0f) / 10.0f;
 		// (susValue+1)/10.0f is float division. susValue 0 gives 0.09, susValue 9 gives 0. The
 		// same value goes to all four wheels.
 		JointSpring jointSpring = FrontLeftWheel.suspensionSpring;
-		jointSpring.targetPosition = susValue1;
+		jointSpring.targetPosition = targetPosition;
 		FrontLeftWheel.suspensionSpring = jointSpring;
 		
-		float susValue2 = (1 - (susValue + 1) / 10.0f) / 10.0f;
 		JointSpring jointSpring2 = FrontRightWheel.suspensionSpring;
-		jointSpring2.targetPosition = susValue2;
+		jointSpring2.targetPosition = targetPosition;
 		FrontRightWheel.suspensionSpring = jointSpring2;
 		
-		float susValue3 = (1 - (susValue + 1) / 10.0f) / 10.0f;
 		JointSpring jointSpring3 = RearLeftWheel.suspensionSpring;
-		jointSpring3.targetPosition = susValue3;
+		jointSpring3.targetPosition = targetPosition;
 		RearLeftWheel.suspensionSpring = jointSpring3;
 
-		float susValue4 = (1 - (susValue + 1) / 10.0f) / 10.0f;
 		JointSpring jointSpring4 = RearRightWheel.suspensionSpring;
-		jointSpring4.targetPosition = susValue4;
+		jointSpring4.targetPosition = targetPosition;
 		RearRightWheel.suspensionSpring = jointSpring4;
 		
 		// tyrValue 0 gives an extremum slip of 13, and each step lowers it by 3, so tyrValue 4
 		// gives 1.
-		float tyrValue1 = 16 - ((tyrValue + 1) * 3f);
+		float extremumSlip = 16 - ((tyrValue + 1) * 3f);
 		WheelFrictionCurve forwardFriction = FrontLeftWheel.forwardFriction;
-		forwardFriction.extremumSlip = tyrValue1;
+		forwardFriction.extremumSlip = extremumSlip;
 		FrontLeftWheel.forwardFriction = forwardFriction;
 		
 		
-		float tyrValue2 = 16 - ((tyrValue + 1) * 3f);
 		WheelFrictionCurve forwardFriction2 = FrontRightWheel.forwardFriction;
-		forwardFriction2.extremumSlip = tyrValue2;
+		forwardFriction2.extremumSlip = extremumSlip;
 		FrontRightWheel.forwardFriction = forwardFriction2;
 		
-		float tyrValue3 = 16 - ((tyrValue + 1) * 3f);
 		WheelFrictionCurve forwardFriction3 = RearLeftWheel.forwardFriction;
-		forwardFriction3.extremumSlip = tyrValue3;
+		forwardFriction3.extremumSlip = extremumSlip;
 		RearLeftWheel.forwardFriction = forwardFriction3;
 
-		float tyrValue4 = 16 - ((tyrValue + 1) * 3f);
 		WheelFrictionCurve forwardFriction4 = RearRightWheel.forwardFriction;
-		forwardFriction4.extremumSlip = tyrValue4;
+		forwardFriction4.extremumSlip = extremumSlip;
 		RearRightWheel.forwardFriction = forwardFriction4;
 	}
 
