@@ -550,7 +550,7 @@ public class PlayerCar_Script : MonoBehaviour
 	public virtual int GetHeight(float value)
 	{
 		float val = (value * 100) / 480;
-		return ((int)(Screen.height * val / 100));
+		return (int)(Screen.height * val / 100);
 	}
 	
 	/// <summary>
@@ -559,6 +559,6 @@ public class PlayerCar_Script : MonoBehaviour
 	public virtual int GetWidth(float value)
 	{
 		float val = (value * 100) / 800;
-		return ((int)(Screen.width * val / 100));
+		return (int)(Screen.width * val / 100);
 	}
 }

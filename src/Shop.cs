@@ -308,11 +308,7 @@ public class Shop : MonoBehaviour
 public   int GetHeight ( float value   ){
 float converter = (value*100)/480;
 
-float temp = (Screen.height * converter)/100;
-
-var finnal = (int)temp;
-
-return(finnal);
+return (int)((Screen.height * converter)/100);
 }
 
 
@@ -323,11 +319,7 @@ return(finnal);
 public   int GetWidth ( float value   ){
 float converter = (value*100)/800;
 
-float temp = (Screen.width * converter)/100;
-
-var finnal = (int)temp;
-
-return(finnal);
+return (int)((Screen.width * converter)/100);
 }
 	
 }
