@@ -136,7 +136,7 @@ public class PlayerCar_Script : MonoBehaviour
 	[System.NonSerialized]
 	public static float besttime;
 
-	internal bool tempFlag = true;
+	internal bool warningSoundArmed = true;
 
 	internal int checpointCount = 2;
 
@@ -292,14 +292,14 @@ public class PlayerCar_Script : MonoBehaviour
 				if (EngineTorque <= 0 && !gameOverMenu.active)
 					GameOver();
 			}
-			if ((petrolWarnning.active) && (tempFlag == true) && (Sound.is_Sound_On == true)) {
+			if ((petrolWarnning.active) && (warningSoundArmed == true) && (Sound.is_Sound_On == true)) {
 				audio.pitch = 1;
 				audio.PlayOneShot(petrolWarnningSound);	
-				tempFlag = false;
+				warningSoundArmed = false;
 			}
 			// Re-arms the sound only after the warning has turned off, so each appearance plays it
 			// once.
-			tempFlag = !petrolWarnning.active;
+			warningSoundArmed = !petrolWarnning.active;
 		}
 		if (Input.touchCount > 0) {
 			Touch[] touch = Input.touches;

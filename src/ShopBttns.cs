@@ -21,7 +21,7 @@ public class ShopBttns : MonoBehaviour
 	internal float cost;
 	public GUIText costText;
 	public float[] costValue1;
-	internal bool flag = true;
+	internal bool firstStart = true;
 	internal int engValue;
 	internal int susValue;
 	internal int tyrValue;
@@ -30,7 +30,7 @@ public class ShopBttns : MonoBehaviour
 
    void Start()
 	{
-		if (flag) {
+		if (firstStart) {
 			engValue = PlayerPrefs.GetInt("EngValue");
 			susValue = PlayerPrefs.GetInt("SusValue");
 			tyrValue = PlayerPrefs.GetInt("TyrValue");
@@ -61,12 +61,12 @@ public class ShopBttns : MonoBehaviour
 			feulRct.width = (Screen.width * (0.34f - 0.084f * (feulValue - 1)))*-1;
 			FeulBar.pixelInset = feulRct;
 		
-			flag = false;
+			firstStart = false;
 		}
-		showCast();
+		showCost();
 	}
 	
-		public virtual   void   showCast  (){
+		public virtual   void   showCost  (){
 			if(BtnType == shopBtn.Engine)
 			{
 				// costValue1 is indexed by level-1, so it needs an entry for the top level too. At
@@ -139,7 +139,7 @@ public class ShopBttns : MonoBehaviour
 						PlayerPrefs.SetFloat("TotalCoins", totalCoins);
 						PlayerPrefs.SetInt("EngValue", engValue);
 						// Refreshes cost for the next level; the next press charges that value.
-						showCast();
+						showCost();
 					}				
 				}
 			}
@@ -161,7 +161,7 @@ public class ShopBttns : MonoBehaviour
 						susValue += 1;
 						PlayerPrefs.SetFloat("TotalCoins", totalCoins);
 						PlayerPrefs.SetInt("SusValue", susValue);
-						showCast();
+						showCost();
 					}					
 				}
 			}
@@ -183,7 +183,7 @@ public class ShopBttns : MonoBehaviour
 						tyrValue += 1;
 						PlayerPrefs.SetFloat("TotalCoins", totalCoins);
 						PlayerPrefs.SetInt("TyrValue", tyrValue);
-						showCast();
+						showCost();
 					}					
 				}
 			}
@@ -205,7 +205,7 @@ public class ShopBttns : MonoBehaviour
 						feulValue += 1;
 						PlayerPrefs.SetFloat("TotalCoins", totalCoins);
 						PlayerPrefs.SetInt("FeulValue", feulValue);
-						showCast();
+						showCost();
 					}					
 				}
 			}
