@@ -281,7 +281,7 @@ public class PlayerCar_Script : MonoBehaviour
 				petrolBar.pixelInset = petrolInset;
 				// The warning is only active inside two narrow bands near 13% of screen width, so
 				// it shows briefly rather than staying on.
-				if (((petrolBar.pixelInset.width < -(Screen.width * (0.1375f))) && (petrolBar.pixelInset.width > -(Screen.width * 0.139f))) || ((petrolBar.pixelInset.width < -(Screen.width * (0.13f))) && (petrolBar.pixelInset.width > -(Screen.width * 0.1315f)))) {
+				if (((petrolBar.pixelInset.width < -(Screen.width * 0.1375f)) && (petrolBar.pixelInset.width > -(Screen.width * 0.139f))) || ((petrolBar.pixelInset.width < -(Screen.width * 0.13f)) && (petrolBar.pixelInset.width > -(Screen.width * 0.1315f)))) {
 					petrolWarnning.active = true;
 				} else {
 					petrolWarnning.active = false;
@@ -306,14 +306,14 @@ public class PlayerCar_Script : MonoBehaviour
 			for (int k = 0, n = touch.Length; k < n; k++) {
 				if (touch[k].phase == TouchPhase.Stationary) {
 					if (btnbackword.Contains(touch[k].position)) {
-						value1 = -(1.5f);
+						value1 = -1.5f;
 						if (pauseButton.active) {
 							RacePadal.texture = PadalTexture[0];
 							backPadal.texture = PadalTexture[1];
 						}					
 					}
 					else if (btnForwardRect.Contains(touch[k].position)) {
-						value1 = (1.5f);
+						value1 = 1.5f;
 						if (pauseButton.active) {
 							RacePadal.texture = PadalTexture[1];
 							backPadal.texture = PadalTexture[0];
@@ -322,7 +322,7 @@ public class PlayerCar_Script : MonoBehaviour
 				} else {
 					// Any touch that is not stationary drops throttle to a near-coast value. With
 					// several touches, the last one in the loop decides.
-					value1 = (0.005f);
+					value1 = 0.005f;
 					RacePadal.texture = PadalTexture[0];
 					backPadal.texture = PadalTexture[0];
 				}
@@ -445,7 +445,7 @@ public class PlayerCar_Script : MonoBehaviour
 			GameOver();
 		} else if (col.transform.tag == "finish") {
 			levelcomplete();
-		} else if ((col.transform.tag == "petrol")) {
+		} else if (col.transform.tag == "petrol") {
 			// Refuelling restores base torque plus the upgrade bonus, undoing any drain.
 			EngineTorque = 500 + engValue * 50;
 			Rect petrolInset = petrolBar.pixelInset;
@@ -453,22 +453,22 @@ public class PlayerCar_Script : MonoBehaviour
 			petrolBar.pixelInset = petrolInset;
 			Destroy(col.gameObject);
 			
-		} else if ((col.transform.tag == "c50")) {
+		} else if (col.transform.tag == "c50") {
 			curentCoinsCount = curentCoinsCount + 50;
 			coins.text = curentCoinsCount.ToString();
 			Destroy(col.gameObject);
 			
-		} else if ((col.transform.tag == "c100")) {
+		} else if (col.transform.tag == "c100") {
 			curentCoinsCount = curentCoinsCount + 100;
 			coins.text = curentCoinsCount.ToString();
 			Destroy(col.gameObject);
 			
-		} else if ((col.transform.tag == "c500")) {
+		} else if (col.transform.tag == "c500") {
 			curentCoinsCount = curentCoinsCount + 500;
 			coins.text = curentCoinsCount.ToString();
 			Destroy(col.gameObject);
 			
-		} else if (((col.transform.tag == "Checkpoint") && (col.transform.name == ("Cube" + checpointCount)))) {
+		} else if (col.transform.tag == "Checkpoint" && col.transform.name == "Cube" + checpointCount) {
 			checpointCount = checpointCount + 2;
 			Debug.Log("cube" + checpointCount);
 			Instantiate(coinsPrfeb, GameObject.Find("Cube" + checpointCount).transform.position, Quaternion.identity);
@@ -496,11 +496,11 @@ public class PlayerCar_Script : MonoBehaviour
 		// A stored best time of 0 is treated as none recorded yet.
 		if (besttime == 0) {
 			besttime = timecount;
-			PlayerPrefs.SetFloat("besttime", (besttime));
+			PlayerPrefs.SetFloat("besttime", besttime);
 		} else {
 			if (timecount < besttime) {
 				besttime = timecount;
-				PlayerPrefs.SetFloat("besttime", (besttime));
+				PlayerPrefs.SetFloat("besttime", besttime);
 			}
 		}
 		
