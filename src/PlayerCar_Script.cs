@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 
-[System.Serializable]
 public class PlayerCar_Script : MonoBehaviour
 {
 	public GUIStyle righttexture;
@@ -29,7 +28,6 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public int CurrentGear = 0;
 
-	[System.NonSerialized]
 	public static float xAxis;
 
 	public float EngineTorque;
@@ -82,7 +80,6 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public int sec1 = 0;
 
-	[System.NonSerialized]
 	public static float timecount;
 
 	public float starttime;
@@ -107,13 +104,10 @@ public class PlayerCar_Script : MonoBehaviour
 
 	public GameObject coinsPrfeb;
 
-	[System.NonSerialized]
 	public static bool IsBrake = false;
 
-	[System.NonSerialized]
 	public static bool IsPick = false;
 
-	[System.NonSerialized]
 	public static int curentCoinsCount = 0;
 
 	internal float AccrationBarStart = -295f;
@@ -130,10 +124,8 @@ public class PlayerCar_Script : MonoBehaviour
 
 	private bool createcharacter = false;
 
-	[System.NonSerialized]
 	public static bool playerAds = false;
 
-	[System.NonSerialized]
 	public static float besttime;
 
 	internal bool warningSoundArmed = true;

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class passenger_script : MonoBehaviour
 {
-	[System.NonSerialized]
 	public static bool allpickup = false;
 
 	void Start ()
