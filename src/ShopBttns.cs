@@ -21,7 +21,7 @@ public class ShopBttns : MonoBehaviour
 	internal float cost;
 	public GUIText costText;
 	public float[] costValue1;
-	internal bool firstStart = true;
+	internal bool flag = true;
 	internal int engValue;
 	internal int susValue;
 	internal int tyrValue;
@@ -30,7 +30,7 @@ public class ShopBttns : MonoBehaviour
 
    void Start()
 	{
-		if (firstStart) {
+		if (flag) {
 			engValue = PlayerPrefs.GetInt("EngValue");
 			susValue = PlayerPrefs.GetInt("SusValue");
 			tyrValue = PlayerPrefs.GetInt("TyrValue");
@@ -61,12 +61,12 @@ public class ShopBttns : MonoBehaviour
 			feulRct.width = (Screen.width * (0.34f - 0.084f * (feulValue - 1)))*-1;
 			FeulBar.pixelInset = feulRct;
 		
-			firstStart = false;
+			flag = false;
 		}
-		showCost();
+		showCast();
 	}
 	
-		public virtual   void   showCost  (){
+		public virtual   void   showCast  (){
 			if(BtnType == shopBtn.Engine)
 			{
 				// costValue1 is indexed by level-1, so it needs an entry for the top level too. At
@@ -139,7 +139,7 @@ public class ShopBttns : MonoBehaviour
 						PlayerPrefs.SetFloat("TotalCoins", totalCoins);
 						PlayerPrefs.SetInt("EngValue", engValue);
 						// Refreshes cost for the next level; the next press charges that value.
-						showCost();
+						showCast();
 					}				
 				}
 			}
@@ -161,7 +161,7 @@ public class ShopBttns : MonoBehaviour
 						susValue += 1;
 						PlayerPrefs.SetFloat("TotalCoins", totalCoins);
 						PlayerPrefs.SetInt("SusValue", susValue);
-						showCost();
+						showCast();
 					}					
 				}
 			}
@@ -183,7 +183,7 @@ public class ShopBttns : MonoBehaviour
 						tyrValue += 1;
 						PlayerPrefs.SetFloat("TotalCoins", totalCoins);
 						PlayerPrefs.SetInt("TyrValue", tyrValue);
-						showCost();
+						showCast();
 					}					
 				}
 			}
@@ -205,7 +205,7 @@ public class ShopBttns : MonoBehaviour
 						feulValue += 1;
 						PlayerPrefs.SetFloat("TotalCoins", totalCoins);
 						PlayerPrefs.SetInt("FeulValue", feulValue);
-						showCost();
+						showCast();
 					}					
 				}
 			}
